@@ -2187,6 +2187,7 @@ public class GameManager : MonoBehaviour
 	
 	public void checkChar()
 	{
+		scrollRect.GetComponent<ScrollRectSnap>().checkActive();
 	}
 	
 	//Select current character
