@@ -18,6 +18,13 @@ public class JobTests
 		Assert.Equal("Tap to hide the spikes", Game.text(game.manager.helpText));
 		Assert.Equal("Menu/b_sound_on", Game.sprite(game.manager.sound));
 		Assert.Equal(0f, game.manager.logo1.GetComponent<RectTransform>().anchoredPosition.x, 3);
+		float pulse = 0f;
+		for (int i = 0; i < 15; i++)
+		{
+			game.run("wait 0.02");
+			pulse = System.Math.Max(pulse, game.manager.tapTo.transform.localScale.x);
+		}
+		Assert.True(pulse > 1.1f);
 		Assert.True(game.printed("[promo] cross-promotion requested"));
 		Assert.True(game.printed("[ads] banner at the bottom"));
 		Assert.True(Social.localUser.authenticated);
@@ -53,6 +60,9 @@ public class JobTests
 		Assert.Equal(0.25f, manager.runSpeed);
 		Assert.InRange(int.Parse(Game.text(manager.gameScore)), manager.myPos - 2, manager.myPos);
 		Assert.Equal(40, manager.chunks.Count);
+		Vector3 camera = Camera.main.transform.position;
+		Assert.InRange(camera.y, manager.hero.transform.position.y - 1f, manager.hero.transform.position.y);
+		Assert.Equal(-10f, camera.z);
 		foreach (Transform chunk in manager.chunks)
 		{
 			int position = chunk.GetComponent<BlockModel>().position;
