@@ -4,7 +4,7 @@ using Soomla.Store;
 public class ShopAssets : IStoreAssets
 {
 	//Lifetime good bought with the market that removes the ads
-	public static LifetimeVG NO_ADS_LTVG = new LifetimeVG("No Ads", "no_ads_id");
+	public static LifetimeVG NO_ADS_LTVG = new LifetimeVG("no_ads_id");
 
 	public PurchasableVirtualItem[] GetGoods()
 	{

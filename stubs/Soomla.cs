@@ -12,16 +12,14 @@ namespace Soomla.Store
 
 	public class PurchasableVirtualItem
 	{
-		public string Name;
 		public string ItemId;
 	}
 
 	//A good that is bought once and kept
 	public class LifetimeVG : PurchasableVirtualItem
 	{
-		public LifetimeVG(string name, string itemId)
+		public LifetimeVG(string itemId)
 		{
-			Name = name;
 			ItemId = itemId;
 		}
 	}

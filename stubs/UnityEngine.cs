@@ -322,7 +322,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float time;
 	}
 
 	//The frame loop that the host runs, 60 frames a second
@@ -357,7 +356,6 @@ namespace UnityEngine
 			contacts.Clear();
 			frame = 0;
 			now = 0;
-			Time.time = 0f;
 			quit = false;
 			Input.touches.Clear();
 			Input.keysHeld.Clear();
@@ -379,7 +377,6 @@ namespace UnityEngine
 			frame++;
 			now += 1.0 / 60.0;
 			Time.deltaTime = 1f / 60f;
-			Time.time = (float)now;
 			List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 			foreach (GameObject obj in objects.ToArray())
 			{
