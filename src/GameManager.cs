@@ -812,6 +812,9 @@ public class GameManager : MonoBehaviour
 		{
 			playClick();
 			
+			//Hide tap label so a second tap starts no second run
+			tapTo.SetActive(false);
+			
 			//Start playing
 			SoundManager.instance.playMusic("Sounds/Game_Music");
 			
@@ -1945,8 +1948,8 @@ public class GameManager : MonoBehaviour
 				}
 			}
 			
-			//Return sound back
-			if (adState.Equals("incentivized_result_incomplete") && 
+			//Return sound back when the video ends without reward or fails to show
+			if ((adState.Equals("incentivized_result_incomplete") || adState.Equals("hide") || adState.Equals("failed")) && 
 			    PlayerPrefs.GetInt("soundEnabled", 1) == 1)
 			{
 				SoundManager.instance.setMusicVolume(1f);
@@ -2319,6 +2322,11 @@ public class GameManager : MonoBehaviour
 		playClick();
 		yield return new WaitForSeconds(0.1f);
 		
+		//Count the character once
+		if (PlayerPrefs.GetInt("char19unlocked", 0) != 1)
+		{
+			PlayerPrefs.SetInt("totalChars", PlayerPrefs.GetInt("totalChars", 1) + 1);
+		}
 		PlayerPrefs.SetInt("char19unlocked", 1);
 		PlayerPrefs.SetInt("activeChar", 19);
 		PlayerPrefs.Save();
@@ -2347,6 +2355,11 @@ public class GameManager : MonoBehaviour
 		
 		KetchappPromo.showFacebook();
 		
+		//Count the character once
+		if (PlayerPrefs.GetInt("char19unlocked", 0) != 1)
+		{
+			PlayerPrefs.SetInt("totalChars", PlayerPrefs.GetInt("totalChars", 1) + 1);
+		}
 		PlayerPrefs.SetInt("char19unlocked", 1);
 		PlayerPrefs.SetInt("activeChar", 19);
 		PlayerPrefs.Save();

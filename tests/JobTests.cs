@@ -47,6 +47,13 @@ public class JobTests
 		second.run("wait 3", "click startGame", "wait 1");
 		Assert.False(second.manager.helpPopup.activeSelf);
 		Assert.True(second.manager.hero.transform.position.y > 0.5f);
+		second.survive(3);
+
+		//A second tap before the menu hides starts no second run
+		Game twice = new Game(game.data);
+		twice.run("wait 3", "click startGame", "click startGame", "wait 1");
+		twice.survive(3);
+		Assert.Equal(second.manager.hero.transform.position, twice.manager.hero.transform.position);
 	}
 
 	[Fact]
@@ -343,11 +350,13 @@ public class JobTests
 		Assert.Equal(19, Game.pref("activeChar"));
 		Assert.Equal(1, Game.pref("char19unlocked"));
 		Assert.Equal("Characters/cube_019a", game.heroSprite());
+		Assert.Equal(2, Game.pref("totalChars"));
 
 		Game.setPref("activeChar", 1);
 		game.run("click followPublisher", "wait 0.2");
 		Assert.Equal(19, Game.pref("activeChar"));
 		Assert.True(game.printed("[promo] the publisher's Facebook page"));
+		Assert.Equal(2, Game.pref("totalChars"));
 	}
 
 	[Fact]
