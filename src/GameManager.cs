@@ -938,11 +938,6 @@ public class GameManager : MonoBehaviour
 	IEnumerator heroMove()
 	{
 		//Get next hero move action
-		Hashtable htb = new Hashtable();
-		
-		//Run new action after completion
-		htb.Add("onCompleteTarget", gameObject);
-		htb.Add("onComplete", "nextAction");
 		MoveAction action = actions[cAction];
 		
 		//If block go forward
@@ -1353,7 +1348,6 @@ public class GameManager : MonoBehaviour
 	//Reveal new blocks
 	public void revealObject(int pos)
 	{
-		bool found = false;
 		// Only the first chunk with this position is shown, and checkUnused runs only when one is
 		// found.
 		for (int i = 0; i < chunks.Count; i++)
@@ -1361,7 +1355,6 @@ public class GameManager : MonoBehaviour
 			if (chunks[i].GetComponent<BlockModel>().position == pos)
 			{
 				chunks[i].GetComponent<BlockModel>().showBlock();
-				found = true;
 				
 				//Remove unused chunks
 				checkUnused();
