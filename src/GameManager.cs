@@ -644,10 +644,6 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt("diamonds", totalDiamonds);
 		PlayerPrefs.Save();
 		
-		// The parsed label value is never used; the label is rewritten from the stored total,
-		// which is the value shown to the player.
-		int gameDiamonds = int.Parse(diamondsText.GetComponent<Text>().text);
-		gameDiamonds += 10;
 		diamondsText.GetComponent<Text>().text = "" + PlayerPrefs.GetInt("diamonds", 0);
 
 		//Play animation
@@ -1857,8 +1853,8 @@ public class GameManager : MonoBehaviour
 		playClick();
 		if (PlayerPrefs.GetInt("noAds", 0) == 1) 
 		{
-			MobileNativeMessage popup = new MobileNativeMessage(Localization.getLocalizedString("noads"), 
-			                                                    Localization.getLocalizedString("purchased"));
+			new MobileNativeMessage(Localization.getLocalizedString("noads"), 
+			                        Localization.getLocalizedString("purchased"));
 		} 
 		else 
 		{
@@ -1885,8 +1881,8 @@ public class GameManager : MonoBehaviour
 			PlayerPrefs.Save();
 			HZBannerAd.Hide();
 			
-			MobileNativeMessage popup = new MobileNativeMessage(Localization.getLocalizedString("restore"), 
-			                                                    Localization.getLocalizedString("restoretext"));
+			new MobileNativeMessage(Localization.getLocalizedString("restore"), 
+			                        Localization.getLocalizedString("restoretext"));
 		} 
 	}
 	
@@ -1965,8 +1961,6 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt("diamonds", storeDiamonds);
 		PlayerPrefs.Save();
 		
-		int gameDiamonds = int.Parse(diamondsText.GetComponent<Text>().text);
-		gameDiamonds += 20;
 		diamondsText.GetComponent<Text>().text = "" + PlayerPrefs.GetInt("diamonds", 0);
 		
 		//Play sound
